@@ -1,0 +1,179 @@
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+/// <summary>
+/// Casts four short rays along the world axes and acts only on the one matching the direction the
+/// animator says the player faces.
+/// </summary>
+public class Interactor : MonoBehaviour
+{
+    /// <summary>
+    /// Ray length in world units; objects farther away are not found.
+    /// </summary>
+    public float range = 0.5f;
+    
+    //the object that the ray will come out of
+    public Transform source;
+
+    public InputActionReference interact;
+    public Dialogue dialogue;
+    
+
+    [SerializeField] private Animator animator;
+    [SerializeField] private GameObject interactHint;
+    [SerializeField] private GameObject dialogueBox;
+    
+    private void Awake()
+    {
+        interact.action.started += Interact;
+    }
+
+    private void Interact(InputAction.CallbackContext ctx)
+    {
+        // Skipped while a dialogue runs, so the same press only advances the text there.
+        if (dialogue.textActive == false)
+        {
+            // Rays use fixed world axes, not the player's rotation.
+            var forwardRay = new Ray(source.position, new Vector3(0f, 0f, 1f));
+            var backwardRay = new Ray(source.position, new Vector3(0f, 0f, -1f));
+            var leftRay = new Ray(source.position, new Vector3(-1f, 0f, 0f));
+            var rightRay = new Ray(source.position, new Vector3(1f, 0f, 0f));
+
+            RaycastHit rayInfo;
+
+            // Set after the first hit so that one press triggers at most one object.
+            var dontEmpty = false;
+            
+            //forward
+            if (Physics.Raycast(forwardRay, out rayInfo, range))
+            {
+                if (dontEmpty == false)
+                {
+                    // facingBack true means facing +Z, so only the forward ray counts then.
+                    if (animator.GetBool("facingBack"))
+                    {
+                        if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable interactObj))
+                        {
+                            interactObj.Interact();
+                            dontEmpty = true;
+                        }
+                    }
+                }
+            }
+            
+            //backwards
+            if (Physics.Raycast(backwardRay, out rayInfo, range))
+            {
+                if (dontEmpty == false)
+                {
+                    // With facingBack false the backward ray is used, which includes the
+                    // side-facing case.
+                    if (animator.GetBool("facingBack") == false)
+                    {
+                        if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable interactObj))
+                        {
+                            interactObj.Interact();
+                            dontEmpty = true;
+                        }
+                    }
+                }
+            }
+            
+            //left
+            if (Physics.Raycast(leftRay, out rayInfo, range))
+            {
+                if (dontEmpty == false)
+                {
+                    // Left and right share facingSide, so both side rays are checked whichever way
+                    // the sprite is flipped.
+                    if (animator.GetBool("facingSide"))
+                    {
+                        if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable interactObj))
+                        {
+                            interactObj.Interact();
+                            dontEmpty = true;
+                        }
+                    }
+                }
+            }
+            
+            //right
+            if (Physics.Raycast(rightRay, out rayInfo, range))
+            {
+                if (dontEmpty == false)
+                {
+                    if (animator.GetBool("facingSide"))
+                    {
+                        if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable interactObj))
+                        {
+                            interactObj.Interact();
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows the interact hint when an interactable lies in the faced direction and the dialogue
+    /// box is closed.
+    /// </summary>
+    private void Update()
+    {
+        var forwardRay = new Ray(source.position, new Vector3(0f, 0f, 1f));
+        var backwardRay = new Ray(source.position, new Vector3(0f, 0f, -1f));
+        var leftRay = new Ray(source.position, new Vector3(-1f, 0f, 0f));
+        var rightRay = new Ray(source.position, new Vector3(1f, 0f, 0f));
+
+        RaycastHit rayInfo;
+
+        var dontEmpty = false;
+        
+        //forward
+        if (Physics.Raycast(forwardRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingBack") && !dialogueBox.activeSelf)
+        {
+            // If that hit has no IInteractable the hint is left as it was, because the else branch
+            // is not reached.
+            if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
+            {
+                interactHint.SetActive(true);
+                dontEmpty = true;
+                return;
+            }
+        }
+        //backwards
+        else if (Physics.Raycast(backwardRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingBack") == false && !dialogueBox.activeSelf)
+        {
+            if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
+            {
+                interactHint.SetActive(true);
+                dontEmpty = true;
+                return;
+            }
+        }
+        //left
+        else if (Physics.Raycast(leftRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
+        {
+            if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
+            {
+                interactHint.SetActive(true);
+                dontEmpty = true;
+                return;
+            }
+        }
+        //right
+        else if (Physics.Raycast(rightRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
+        {
+            if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
+            {
+                interactHint.SetActive(true);
+                return;
+            }
+        }
+        else
+        {
+            // Reached only when none of the four conditions holds.
+            interactHint.SetActive(false);
+        }
+    }
+}
