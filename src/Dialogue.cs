@@ -34,6 +34,12 @@ public class Dialogue : MonoBehaviour
         
     }
 
+    // The action outlives the scene, so the handler goes with this object.
+    void OnDestroy()
+    {
+        interact.action.started -= Interact;
+    }
+
     void Interact(InputAction.CallbackContext ctx)
     {
         if (textActive)
@@ -57,6 +63,11 @@ public class Dialogue : MonoBehaviour
     //overload for direct string arrays
     public void StartDialogue(string[] inLines)
     {
+        // With no lines to show the box stays closed.
+        if (inLines == null || inLines.Length == 0)
+        {
+            return;
+        }
         sendReturn = false;
         gameObject.SetActive(true);
         top.SetActive(false);

@@ -51,13 +51,12 @@ public class HangoutCity : MonoBehaviour, IInteractable
     }
 
     /// <summary>
-    /// The fade starts while the last line is still being shown; the "Scene6" callback matches no
-    /// method here.
+    /// The fade starts while the last line is still being shown; nothing follows it.
     /// </summary>
     public void Scene5()
     {
         lines = new[] { "No!" };
-        dialogue.StartDialogue(lines, "Best Friend",gameObject, "Scene6");    
+        dialogue.StartDialogue(lines, "Best Friend");    
         fadeOut.Play();
     }
     

@@ -28,6 +28,11 @@ public class Interactor : MonoBehaviour
         interact.action.started += Interact;
     }
 
+    private void OnDestroy()
+    {
+        interact.action.started -= Interact;
+    }
+
     private void Interact(InputAction.CallbackContext ctx)
     {
         // Skipped while a dialogue runs, so the same press only advances the text there.
@@ -66,9 +71,8 @@ public class Interactor : MonoBehaviour
             {
                 if (dontEmpty == false)
                 {
-                    // With facingBack false the backward ray is used, which includes the
-                    // side-facing case.
-                    if (animator.GetBool("facingBack") == false)
+                    // Facing neither back nor side means facing -Z.
+                    if (animator.GetBool("facingBack") == false && animator.GetBool("facingSide") == false)
                     {
                         if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable interactObj))
                         {
@@ -132,8 +136,6 @@ public class Interactor : MonoBehaviour
         //forward
         if (Physics.Raycast(forwardRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingBack") && !dialogueBox.activeSelf)
         {
-            // If that hit has no IInteractable the hint is left as it was, because the else branch
-            // is not reached.
             if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
             {
                 interactHint.SetActive(true);
@@ -142,7 +144,7 @@ public class Interactor : MonoBehaviour
             }
         }
         //backwards
-        else if (Physics.Raycast(backwardRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingBack") == false && !dialogueBox.activeSelf)
+        if (Physics.Raycast(backwardRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingBack") == false && animator.GetBool("facingSide") == false && !dialogueBox.activeSelf)
         {
             if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
             {
@@ -152,7 +154,7 @@ public class Interactor : MonoBehaviour
             }
         }
         //left
-        else if (Physics.Raycast(leftRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
+        if (Physics.Raycast(leftRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
         {
             if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
             {
@@ -162,7 +164,7 @@ public class Interactor : MonoBehaviour
             }
         }
         //right
-        else if (Physics.Raycast(rightRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
+        if (Physics.Raycast(rightRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
         {
             if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
             {
@@ -170,10 +172,8 @@ public class Interactor : MonoBehaviour
                 return;
             }
         }
-        else
-        {
-            // Reached only when none of the four conditions holds.
-            interactHint.SetActive(false);
-        }
+
+        // Reached when no faced ray finds an interactable.
+        interactHint.SetActive(false);
     }
 }

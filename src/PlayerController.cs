@@ -148,11 +148,13 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops new input being read, but rb keeps the last velocity it was given.
+    /// Stops new input being read and stops the player where it stands.
     /// </summary>
     public void DisableControls()
     {
         canMove = false;
+        rb.linearVelocity = new Vector3(0, 0, 0);
+        animator.SetBool("moving", false);
         Debug.Log("controls disabled");
     }
 

@@ -50,6 +50,15 @@ public class JobTests
         Commands.Run("e");
         Assert.False(room.dialogueBox.activeSelf);
         Assert.True(room.hint.activeSelf);
+        // A prop with no lines leaves the box closed.
+        var placeholder = new GameObject("GenericInteract");
+        placeholder.transform.position = new Vector3(1, 0.5f, -0.9f);
+        placeholder.AddComponent<BoxCollider>();
+        placeholder.AddComponent<GenericInteract>().dialogue = room.dialogueBox.GetComponent<Dialogue>();
+        room.player.transform.position = new Vector3(1, 0.5f, 0);
+        Commands.Run("wait 1");
+        Commands.Run("e");
+        Assert.False(room.dialogueBox.activeSelf);
     }
 
     [Fact]
@@ -105,12 +114,15 @@ public class JobTests
     public void TimelineSignalsSteerThePlayer()
     {
         var animator = room.player.GetComponent<Animator>();
+        Commands.Run("d 5");
+        // Disabled mid-walk, the player stops where it stands and input moves it no more.
         Commands.Run("signal DisableControls");
         Commands.Run("d 5");
-        Assert.Equal(0, room.player.transform.position.x);
+        Assert.Equal(1, room.player.transform.position.x, 3);
+        Assert.False(animator.GetBool("moving"));
         Commands.Run("signal EnableControls");
         Commands.Run("d 5");
-        Assert.Equal(1, room.player.transform.position.x, 3);
+        Assert.Equal(2, room.player.transform.position.x, 3);
         Commands.Run("signal SetFacingBackwards");
         Assert.True(animator.GetBool("facingBack") && !animator.GetBool("facingSide"));
         Commands.Run("signal SetFacingSide true");
