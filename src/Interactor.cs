@@ -47,12 +47,12 @@ public class Interactor : MonoBehaviour
             RaycastHit rayInfo;
 
             // Set after the first hit so that one press triggers at most one object.
-            var dontEmpty = false;
+            var interacted = false;
             
             //forward
             if (Physics.Raycast(forwardRay, out rayInfo, range))
             {
-                if (dontEmpty == false)
+                if (interacted == false)
                 {
                     // facingBack true means facing +Z, so only the forward ray counts then.
                     if (animator.GetBool("facingBack"))
@@ -60,7 +60,7 @@ public class Interactor : MonoBehaviour
                         if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable interactObj))
                         {
                             interactObj.Interact();
-                            dontEmpty = true;
+                            interacted = true;
                         }
                     }
                 }
@@ -69,7 +69,7 @@ public class Interactor : MonoBehaviour
             //backwards
             if (Physics.Raycast(backwardRay, out rayInfo, range))
             {
-                if (dontEmpty == false)
+                if (interacted == false)
                 {
                     // Facing neither back nor side means facing -Z.
                     if (animator.GetBool("facingBack") == false && animator.GetBool("facingSide") == false)
@@ -77,7 +77,7 @@ public class Interactor : MonoBehaviour
                         if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable interactObj))
                         {
                             interactObj.Interact();
-                            dontEmpty = true;
+                            interacted = true;
                         }
                     }
                 }
@@ -86,7 +86,7 @@ public class Interactor : MonoBehaviour
             //left
             if (Physics.Raycast(leftRay, out rayInfo, range))
             {
-                if (dontEmpty == false)
+                if (interacted == false)
                 {
                     // Left and right share facingSide, so both side rays are checked whichever way
                     // the sprite is flipped.
@@ -95,7 +95,7 @@ public class Interactor : MonoBehaviour
                         if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable interactObj))
                         {
                             interactObj.Interact();
-                            dontEmpty = true;
+                            interacted = true;
                         }
                     }
                 }
@@ -104,7 +104,7 @@ public class Interactor : MonoBehaviour
             //right
             if (Physics.Raycast(rightRay, out rayInfo, range))
             {
-                if (dontEmpty == false)
+                if (interacted == false)
                 {
                     if (animator.GetBool("facingSide"))
                     {
@@ -131,40 +131,35 @@ public class Interactor : MonoBehaviour
 
         RaycastHit rayInfo;
 
-        var dontEmpty = false;
-        
         //forward
-        if (Physics.Raycast(forwardRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingBack") && !dialogueBox.activeSelf)
+        if (Physics.Raycast(forwardRay, out rayInfo, range) && animator.GetBool("facingBack") && !dialogueBox.activeSelf)
         {
             if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
             {
                 interactHint.SetActive(true);
-                dontEmpty = true;
                 return;
             }
         }
         //backwards
-        if (Physics.Raycast(backwardRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingBack") == false && animator.GetBool("facingSide") == false && !dialogueBox.activeSelf)
+        if (Physics.Raycast(backwardRay, out rayInfo, range) && animator.GetBool("facingBack") == false && animator.GetBool("facingSide") == false && !dialogueBox.activeSelf)
         {
             if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
             {
                 interactHint.SetActive(true);
-                dontEmpty = true;
                 return;
             }
         }
         //left
-        if (Physics.Raycast(leftRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
+        if (Physics.Raycast(leftRay, out rayInfo, range) && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
         {
             if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
             {
                 interactHint.SetActive(true);
-                dontEmpty = true;
                 return;
             }
         }
         //right
-        if (Physics.Raycast(rightRay, out rayInfo, range) && dontEmpty == false && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
+        if (Physics.Raycast(rightRay, out rayInfo, range) && animator.GetBool("facingSide") && !dialogueBox.activeSelf)
         {
             if (rayInfo.collider.gameObject.TryGetComponent(out IInteractable _))
             {
