@@ -4,8 +4,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, played in the example's room through its commands, then the
-/// rules that the jobs rest on.
+/// One test for each thing the scripts offer a player or the engine, played in the example's room
+/// through its commands, then the rules that those rest on.
 /// </summary>
 public class JobTests
 {
